@@ -49,6 +49,14 @@ public class generalController : MonoBehaviour
     /// </summary>
     public int currentMask;
 
+    /// <summary>
+    /// currentMask values by name: 2 is the Quokka mask, the notebook mask.
+    /// </summary>
+    public static class mask
+    {
+        public const int Quokka = 2;
+    }
+
     public GameObject[] strikeObjects;
 
     public cameraController cam;
