@@ -133,7 +133,9 @@ public class jobTests
         Do("wait 12");
         Assert.InRange(Fill("boredom"), 0.55f, 0.65f);
         Assert.StartsWith("friend restless", Sprite("friend"));
-        Do("hover friend", "down", "wait 2");
+        Do("down", "wait 1");
+        Assert.InRange(Fill("boredom"), 0.5f, 0.58f);
+        Do("hover friend", "wait 2");
         Assert.Equal(1, Fill("boredom"));
         Assert.False(Shown("friend tutorial"));
         Assert.StartsWith("friend calm", Sprite("friend"));
