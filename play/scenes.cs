@@ -109,19 +109,20 @@ public static class scenes
         pc.minigames = new computerController.minigameData[3];
         pc.oneButtons = new Image[4];
         pc.twoCharacters = new TextMeshProUGUI[6];
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < 3; i++)
         {
             int n = i;
-            if (i < 3)
-            {
-                pc.minigames[i] = new computerController.minigameData { progressBar = Add<Image>(pages[i].name + " progress", desktop), objects = new[] { pages[i] } };
-                Button("page " + i, desktop, () => pc.changePage(n));
-            }
-            if (i < 4)
-            {
-                pc.oneButtons[i] = Button("whack " + i, pages[0], () => pc.whackInteraction(n)).AddComponent<Image>();
-                pc.oneButtons[i].color = pc.oneDisabledColor = new Color32(90, 90, 90, 255);
-            }
+            pc.minigames[i] = new computerController.minigameData { progressBar = Add<Image>(pages[i].name + " progress", desktop), objects = new[] { pages[i] } };
+            Button("page " + i, desktop, () => pc.changePage(n));
+        }
+        for (int i = 0; i < 4; i++)
+        {
+            int n = i;
+            pc.oneButtons[i] = Button("whack " + i, pages[0], () => pc.whackInteraction(n)).AddComponent<Image>();
+            pc.oneButtons[i].color = pc.oneDisabledColor = new Color32(90, 90, 90, 255);
+        }
+        for (int i = 0; i < 6; i++)
+        {
             pc.twoCharacters[i] = Text("letter " + (i + 1), pages[1], "_");
         }
         pc.oneActiveColor = new Color32(255, 80, 80, 255);
