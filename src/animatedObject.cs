@@ -88,11 +88,6 @@ public class animatedObject : MonoBehaviour
     /// </summary>
     public void changeAnimation(int clipIndex, bool restart = true)
     {
-        if (currentClip == animatedClips.clips[clipIndex] && !restart)
-        {
-            return;
-        }
-        change = true;
         if (animatedClips == null)
         {
             return;
@@ -101,6 +96,11 @@ public class animatedObject : MonoBehaviour
         {
             return;
         }
+        if (currentClip == animatedClips.clips[clipIndex] && !restart)
+        {
+            return;
+        }
+        change = true;
         currentClip = animatedClips.clips[clipIndex];
         if (currentClip.resetFrameIndex)
         {

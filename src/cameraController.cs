@@ -17,7 +17,7 @@ public class cameraController : MonoBehaviour
     private void Start()
     {
         general.stateDatas[0].cameraPosition = cameraObj.transform.position;
-        general.stateDatas[0].cameraRotation = new Vector3(cameraObj.transform.localRotation.x, cameraObj.transform.localRotation.y, cameraObj.transform.localRotation.z);
+        general.stateDatas[0].cameraRotation = cameraObj.transform.localRotation.eulerAngles;
     }
 
     // Update is called once per frame

@@ -27,8 +27,9 @@ public class notebookController : MonoBehaviour
     void Start()
     {
         timeSnapshot = Time.time;
-        // On day 0 only the fourth button is shown as a tutorial prompt; answer 0 makes that
-        // button (index 4) count as wrong, so the first real question appears without scoring.
+        // On day 0 only the fourth button is shown as a tutorial prompt; answer -1 makes that
+        // button (index 4) count as wrong, so the first real question appears without scoring
+        // and without the time cost.
         if(general.day == 0)
         {
             title.text = "This is the notebook.\nAnswer the problems before the \ntime runs out.";
@@ -40,7 +41,7 @@ public class notebookController : MonoBehaviour
 
             options[3].transform.parent.gameObject.SetActive(true);
             options[3].text = "Ok.";
-            answer = 0;
+            answer = -1;
         }
         else
         {
@@ -143,6 +144,7 @@ public class notebookController : MonoBehaviour
                     otherAnswers[i] = c;
                     options[i].text = (i+1) + ") " + c;
                 }
+                options[i].transform.parent.gameObject.SetActive(true);
                 
             }
         }
@@ -173,8 +175,8 @@ public class notebookController : MonoBehaviour
         }
         else
         {
-            // A wrong pick costs secondsPerLose seconds, except when the correct slot is 0.
-            if(answer != 0)
+            // A wrong pick costs secondsPerLose seconds, except on the tutorial prompt.
+            if(answer != -1)
             {
                 timeSnapshot -= secondsPerLose;
             }

@@ -26,6 +26,7 @@ public class teacherController : MonoBehaviour
     {
         lastPos = this.transform.position;
         nextNode = startingNode;
+        timeStamp = Time.time;
     }
 
     // Update is called once per frame
@@ -43,8 +44,9 @@ public class teacherController : MonoBehaviour
             teacher.sr.flipX = false;
         }
 
-        // Exact equality works because Lerp clamps to the end point once percenetAlong reaches 1.
-        if(this.transform.position.x == nextNode.transform.position.x && this.transform.position.z == nextNode.transform.position.z)
+        // The leg ends once percenetAlong reaches 1; Lerp's end point can differ from the node by
+        // a rounding step, so positions are not compared.
+        if(percenetAlong >= 1)
         {
             if(nextNode.nodeForPlayer == null && !general.computer.isHidden)
             {

@@ -61,6 +61,11 @@ public class jobTests
         Assert.Equal(new Vector3(0, 1.1f, 0.2f).ToString(), cam.position.ToString());
         Assert.Equal(60, cam.rotation.eulerAngles.x, 1);
         Assert.InRange(cam.rotation.eulerAngles.y, 359.99f, 360);
+        Engine.Load(2);
+        cam = general.cam.cameraObj.transform;
+        cam.rotation = Quaternion.Euler(10, 20, 0);
+        Do("mouse 960 540", "wait 3");
+        Assert.Equal(20, cam.rotation.eulerAngles.y, 1);
     }
 
     [Fact]
@@ -121,6 +126,9 @@ public class jobTests
         Do("click right", "click right", "click notebook");
         Do("click answer " + RightAnswer());
         Assert.Equal(0.1f, Fill("notebook progress"), 3);
+        Open(2, 0, teacher: false);
+        Do("click notebook", "wait 91");
+        Assert.True(Shown("answer 1 button"));
     }
 
     [Fact]
@@ -146,6 +154,7 @@ public class jobTests
     {
         Open(2);
         teacherController teacher = general.teacher;
+        Assert.Equal(8, teacher.transform.position.z);
         Vector3 check = Find("check node").transform.position;
         Assert.True(Until(() => teacher.nextNode == Get<nodePath>("check node"), 60));
         Assert.StartsWith("teacher to desk", Sprite("teacher"));
@@ -155,6 +164,9 @@ public class jobTests
         Assert.True(Until(() => general.strikes == 1, 10));
         Assert.Equal(1.5f * metres, Time.time - start, 1);
         Assert.Equal(check.x, teacher.transform.position.x);
+        Open(2);
+        Find("node A").transform.position = new Vector3(-4, 0, 3.3f);
+        Assert.True(Until(() => general.teacher.nextNode != Get<nodePath>("node A"), 8));
     }
 
     [Fact]
