@@ -164,9 +164,9 @@ public class computerController : MonoBehaviour
             currentTextIndex -= 1;
             twoCharacters[currentTextIndex].text = "_";
         }
-        // KeyCode values 97 to 122 are the letter keys a to z, so casting to char yields the typed
-        // lowercase letter. At most 6 slots are filled.
-        for (int i = 97; i <= 122; i++)
+        // KeyCode.A to KeyCode.Z have the values of the characters a to z, so casting to char
+        // yields the typed lowercase letter. At most 6 slots are filled.
+        for (int i = (int)KeyCode.A; i <= (int)KeyCode.Z; i++)
         {
             if (Input.GetKeyDown((KeyCode)i) && currentTextIndex < 6)
             {

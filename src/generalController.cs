@@ -181,15 +181,15 @@ public class generalController : MonoBehaviour
             computer.computerUpdate();
         }
 
-        // KeyCode 49 to 51 are the top-row keys 1 to 3. Pressing the key of the worn mask takes it
+        // Alpha1 to Alpha3 are the top-row keys 1 to 3. Pressing the key of the worn mask takes it
         // off.
-        for (int i = 49; i < 52; i++)
+        for (int i = (int)KeyCode.Alpha1; i <= (int)KeyCode.Alpha3; i++)
         {
             if (Input.GetKeyDown((KeyCode)i))
             {
-                if (currentMask != i - 48)
+                if (currentMask != i - (int)KeyCode.Alpha0)
                 {
-                    changeMask(i - 48);
+                    changeMask(i - (int)KeyCode.Alpha0);
                 }
                 else
                 {

@@ -256,7 +256,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        Backspace = 8, Tab = 9, Alpha1 = 49, Alpha2, Alpha3,
+        Backspace = 8, Tab = 9, Alpha0 = 48, Alpha1, Alpha2, Alpha3,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
     }
 
