@@ -149,7 +149,7 @@ public class computerController : MonoBehaviour
                 oneTimeSnapshot = minigames[0].minigameTime;
                 // Raising to the power 2.2 skews the dark wait toward 2 s. For example, value 0.5
                 // gives 0.218, so the wait is 2 + 5 × 0.218 ≈ 3.1 s.
-                float pow = Mathf.Pow(UnityEngine.Random.value, 2.2f);
+                float pow = Mathf.Pow(Random.value, 2.2f);
                 oneTimePerCall = Mathf.Lerp(2, 7, pow);
             }
             oneIsActive = !oneIsActive;
@@ -261,7 +261,7 @@ public class computerController : MonoBehaviour
             }
             buttonIndex = Random.Range(0, oneButtons.Length);
             oneTimeSnapshot = minigames[0].minigameTime;
-            float pow = Mathf.Pow(UnityEngine.Random.value, 2.2f);
+            float pow = Mathf.Pow(Random.value, 2.2f);
             oneTimePerCall = Mathf.Lerp(2, 7, pow);
             oneIsActive = false;
         }

@@ -61,7 +61,7 @@ public class notebookController : MonoBehaviour
 
         foreach(Image progressBar in progressBars)
         {
-            progressBar.fillAmount = Mathf.Lerp(0, 1, (float)questionsAnswered / (float)questionsForEnd);
+            progressBar.fillAmount = Mathf.Lerp(0, 1, (float)questionsAnswered / questionsForEnd);
         }
         
         // Once the timer runs out the round fails unless enough answers were given, then the count

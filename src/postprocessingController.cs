@@ -17,13 +17,8 @@ public class postprocessingController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Vignette tryVignette;
- 
-         // Without a Vignette override in the profile, vignette stays null and later calls throw.
-         if (postProcessing.profile.TryGet<Vignette>(out tryVignette))
-         {
-            vignette = tryVignette;
-         }
+        // Without a Vignette override in the profile, vignette stays null and later calls throw.
+        postProcessing.profile.TryGet(out vignette);
     }
 
     // Update is called once per frame
