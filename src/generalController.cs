@@ -150,7 +150,7 @@ public class generalController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        bool equal = true;
+        bool allCompleted = true;
         float val = 0;
         foreach (computerController.minigameData mini in computer.minigames)
         {
@@ -160,12 +160,12 @@ public class generalController : MonoBehaviour
             val += Mathf.Clamp01(mini.completed / mini.toComplete) / 2;
             if(mini.completed < mini.toComplete)
             {
-                equal = false;
+                allCompleted = false;
             }
         }
         // When every minigame is complete, the next day is stored and scene 1 is reloaded with the
         // new day's settings.
-        if (equal == true)
+        if (allCompleted == true)
         {
             PlayerPrefs.SetInt("day", day+1);
             SceneManager.LoadScene(1);
@@ -321,9 +321,9 @@ public class generalController : MonoBehaviour
         currentState = state;
         if (currentState == STATES.DESK || currentState == STATES.SIDE)
         {
-            foreach(maskData datas in maskDatas)
+            foreach(maskData mask in maskDatas)
             {
-                datas.icon.color = new Color32(255, 255, 255, 255);
+                mask.icon.color = new Color32(255, 255, 255, 255);
             }
             lockIcon.color = new Color32(255, 255, 255, 255);
         }

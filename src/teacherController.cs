@@ -33,8 +33,8 @@ public class teacherController : MonoBehaviour
     void Update()
     {
         // Travel time uses the larger of the x or z distance, e.g. 5 m at 0.2 s/m takes 1 s.
-        float percenetAlong = (Time.time - timeStamp) / (secondsPerMeter * (Mathf.Max(Mathf.Abs(nextNode.transform.position.x-lastPos.x),Mathf.Abs(nextNode.transform.position.z-lastPos.z))));
-        this.transform.position = Vector3.Lerp(lastPos, new Vector3(nextNode.transform.position.x, this.transform.position.y, nextNode.transform.position.z), percenetAlong);
+        float percentAlong = (Time.time - timeStamp) / (secondsPerMeter * (Mathf.Max(Mathf.Abs(nextNode.transform.position.x-lastPos.x),Mathf.Abs(nextNode.transform.position.z-lastPos.z))));
+        this.transform.position = Vector3.Lerp(lastPos, new Vector3(nextNode.transform.position.x, this.transform.position.y, nextNode.transform.position.z), percentAlong);
         if(lastPos.x < nextNode.transform.position.x || lastPos.z < nextNode.transform.position.z)
         {
             teacher.sr.flipX = true;
@@ -44,9 +44,9 @@ public class teacherController : MonoBehaviour
             teacher.sr.flipX = false;
         }
 
-        // The leg ends once percenetAlong reaches 1; Lerp's end point can differ from the node by
+        // The leg ends once percentAlong reaches 1; Lerp's end point can differ from the node by
         // a rounding step, so positions are not compared.
-        if(percenetAlong >= 1)
+        if(percentAlong >= 1)
         {
             if(nextNode.nodeForPlayer == null && !general.computer.isHidden)
             {
@@ -56,26 +56,26 @@ public class teacherController : MonoBehaviour
             lastPos = nextNode.transform.position;
             lastPos.y = this.transform.position.y;
 
-            int num = 0;
+            int choice = 0;
             if(nextNode.nodeForPlayer != null)
             {
                 // The extra value past the array end selects nodeForPlayer.
-                num = Random.Range(0, nextNode.possibleMoveNodes.Length + 1);
+                choice = Random.Range(0, nextNode.possibleMoveNodes.Length + 1);
             }
             else
             {
-                num = Random.Range(0, nextNode.possibleMoveNodes.Length);
+                choice = Random.Range(0, nextNode.possibleMoveNodes.Length);
             }
 
-            if(num >= nextNode.possibleMoveNodes.Length)
+            if(choice >= nextNode.possibleMoveNodes.Length)
             {
                 teacher.changeAnimation(nextNode.animForPlayer, false);
                 nextNode = nextNode.nodeForPlayer;
             }
             else
             {
-                teacher.changeAnimation(nextNode.possibleNextAnims[num], false);
-                nextNode = nextNode.possibleMoveNodes[num];
+                teacher.changeAnimation(nextNode.possibleNextAnims[choice], false);
+                nextNode = nextNode.possibleMoveNodes[choice];
             }
 
             // Restarts the timing for the next leg from the node just reached.
