@@ -6,7 +6,7 @@ using Xunit;
 using static game;
 
 /// <summary>
-/// One test for each job of shared/jobs.md, played through the scenes of play/.
+/// One test for each thing the game does, played through the scenes of play/.
 /// </summary>
 public class jobTests
 {
